@@ -1,0 +1,9 @@
+using UnityEngine;
+using LANRIDOR;
+
+/// <summary>
+/// Adds no members of its own to ActiveAbility.
+/// </summary>
+public class DeliverAbility : ActiveAbility {
+	
+}
