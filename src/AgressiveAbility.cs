@@ -65,7 +65,7 @@ public class AgressiveAbility : PassiveAbility
         float minDist = 9999999;
         Animal temp = null;
         // A human-side vehicle targets the zone's enemies, and any other side targets its allies.
-        if (animal.side == Side.ForHuman)
+        if (animal.side == Animal.Side.Ally)
         {
             foreach (Animal _an in animal.myZone.enemy)
             {

@@ -59,7 +59,7 @@ public class Health : StatAbility
         timeToLose.SetActive(true);
     }
 
-    public bool ApplyDamage(float damage, bool isAttack)
+    public bool ApplyDamage(float damage, bool isAttack = false)
     {
         // Once dead, no further damage is taken and no sound plays.
         if (Value == 0)
