@@ -68,6 +68,11 @@ public class EatAbility : ActiveAbility {
 					
 				satiety.Value += satietyFood ;
 			}
+			// Eaten food hides, leaves the trigger and comes back later.
+			if(food.CompareTag("food") && food.GetComponent<FoodRespawner>() != null)
+			{
+				food.GetComponent<FoodRespawner>().beEaten();
+			}
 		}
 	}
 	
