@@ -29,7 +29,14 @@ public static class Host
         UnityEngine.Random.InitState(seed);
         joystick = Vector3.zero;
         Engine.sceneBuilder = Scenes.Build;
+        Load(level);
+    }
+
+    /// <summary>Builds the level and shows its first frame, before any input, as Unity does.</summary>
+    static void Load(int level)
+    {
         Engine.Load(level);
+        Engine.Run(Engine.Frame);
     }
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -79,7 +86,10 @@ public static class Host
                     if (w[1] == "small") shop.BuySmallKit(); else shop.BuyBigKit();
                     return Status();
                 case "skin":
+                    // The skins panel stands in front of the abilities panel, which reopens after.
+                    shop.gameObject.SetActive(false);
                     UnityEngine.Object.FindObjectOfType<SkinsShop>().skinsItems[int.Parse(w[1])].Select();
+                    shop.gameObject.SetActive(true);
                     return Status();
                 case "resurrect":
                     player.GetAbility<Health>().Resurrect();
@@ -97,7 +107,7 @@ public static class Host
                     PlayerPrefs.SetInt(w[1], int.Parse(w[2]));
                     return w[1] + " = " + w[2];
                 case "load":
-                    Engine.Load(int.Parse(w[1]));
+                    Load(int.Parse(w[1]));
                     return "level " + Application.loadedLevel + " built";
                 case "status":
                     return Status();
@@ -106,7 +116,7 @@ public static class Host
         }
         catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is NullReferenceException || e is KeyNotFoundException)
         {
-            return "cannot do '" + line.Trim() + "': " + e;
+            return "cannot do '" + line.Trim() + "': " + e.Message;
         }
     }
 
@@ -176,6 +186,8 @@ public static class Host
             if (poop) o.Add("poop " + poop.poopCurrent + "/" + poop.poopMax + ", feeder " + p.GetAbility<EatAbility>().feaderNumber
                 + ", asleep " + (p.GetAbility<SleepAbility>().sleeping ? "yes" : "no") + ", sprinting " + (p.GetAbility<SprintAbility>().active ? "yes" : "no"));
             o.Add("buttons on: " + string.Join(" ", UnityEngine.Object.FindObjectsOfType(typeof(Button)).Cast<Button>().Where(b => b.interactable).Select(b => b.name)));
+            AttackAbility attack = p.GetAbility<AttackAbility>();
+            if (attack) o.Add("enemy health bar " + f(attack.enemyHealthBar.image.fillAmount));
             o.Add("abilities off: " + string.Join(" ", p.abilities.Where(a => !a.gameObject.activeSelf).Select(a => a.GetType().Name)));
             o.Add("animator: " + string.Join(" ", p.animator.parameters.Select(kv => kv.Key + "=" + f(kv.Value))));
         }
@@ -189,7 +201,7 @@ public static class Host
         AbilitiesShop shop = UnityEngine.Object.FindObjectOfType<AbilitiesShop>();
         if (shop) o.Add("levels: " + string.Join(", ", shop.upgradableAbilities.Select(u => u.ability.GetType().Name + " " + u.ability.level + " (bar " + u.bar.Fill + ", price " + (u.priceText.gameObject.activeSelf ? u.priceText.text : "-") + ")")));
         CustomizeAbillity skin = p ? p.GetAbility<CustomizeAbillity>() : null;
-        if (skin) o.Add("skin " + skin.selected + ", owned " + string.Join(" ", skin.customizable.Select((c, i) => c.bought ? i.ToString() : "")).Trim()
+        if (skin) o.Add("skin " + skin.selected + ", owned " + string.Join(" ", skin.customizable.Select((c, i) => c.bought ? i.ToString() : null).Where(i => i != null))
             + ", model " + skin.startModel.name + ", material " + (skin.startModel.GetComponent<Renderer>().material ? skin.startModel.GetComponent<Renderer>().material.name : "default"));
         if (BotManager.Instance)
         {
