@@ -114,7 +114,7 @@ public static class Host
             }
             return "unknown command: " + w[0];
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is NullReferenceException || e is KeyNotFoundException)
+        catch (Exception e) when (e is IndexOutOfRangeException || e is ArgumentException || e is FormatException || e is NullReferenceException || e is KeyNotFoundException)
         {
             return "cannot do '" + line.Trim() + "': " + e.Message;
         }
