@@ -178,7 +178,7 @@ public static class Host
         o.Add("level " + Application.loadedLevel + ", time " + Time.time.ToString("F2", CultureInfo.InvariantCulture) + ", timeScale " + f(Time.timeScale) + ", coins " + PlayerPrefs.GetInt("coins"));
         if (p)
         {
-            o.Add("player at " + p.transform.position + (p.rb.isKinematic ? ", flying" : ", on the ground") + (p.rb.useGravity ? ", gravity" : ", no gravity")
+            o.Add("player at " + p.transform.position + (p.rb.isKinematic ? ", flying" : ", not flying") + (p.rb.useGravity ? ", gravity" : ", no gravity")
                 + ", speed x" + f(p.GetAbility<MoveAbility>() ? p.GetAbility<MoveAbility>().speedMultiplyer : 0));
             o.Add("health " + Stat(p.GetAbility<Health>()) + ", armor " + Stat(p.GetAbility<Armor>()) + ", endurance " + Stat(p.GetAbility<Endurance>())
                 + ", satiety " + Stat(p.GetAbility<Satiety>()) + ", sleepiness " + Stat(p.GetAbility<Sleepinness>()));

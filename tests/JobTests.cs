@@ -237,6 +237,13 @@ public class JobTests
         Assert.False(far.activeSelf);
         Play.Do("wait 9");
         Assert.True(far.activeSelf);
+        Bot walker = bots.Select(g => g.GetComponent<Bot>()).First(g => g && g.gameObject.activeSelf && g.GetAbility<PeacefulAbility>());
+        walker.GetAbility<PeacefulAbility>().AddDeactivator(walker);
+        Transform point = BotManager.Instance.wayPoints[0];
+        walker.GetAbility<PathFindAbility>().target = point;
+        float distance = Vector3.Distance(walker.transform.position.XZ(Vector3.zero), point.position.XZ(Vector3.zero));
+        Play.Do("wait 2");
+        Assert.True(Vector3.Distance(walker.transform.position.XZ(Vector3.zero), point.position.XZ(Vector3.zero)) < distance - 1);
         Play.Do("place Player 0 0 -200", "wait 0.5");
         Assert.False(far.activeSelf);
     }
@@ -245,14 +252,15 @@ public class JobTests
     public void BotsBehaveByTheirKind()
     {
         Player p = Play.Game();
-        Bot peaceful = BotManager.Instance.bots[Play.Bot("NeutralBot")].GetComponent<Bot>();
+        Bot neutral = BotManager.Instance.bots[Play.Bot("NeutralBot")].GetComponent<Bot>();
         Play.Do("wait 6");
-        Transform target = peaceful.GetAbility<PathFindAbility>().target;
-        Assert.True(target == peaceful.transform || BotManager.Instance.wayPoints.Contains(target));
-        peaceful.GetAbility<Health>().ApplyDamage(1, true);
+        Transform target = neutral.GetAbility<PathFindAbility>().target;
+        Assert.True(target == neutral.transform || BotManager.Instance.wayPoints.Contains(target));
+        Assert.False(neutral.GetAbility<AgressiveAbility>().gameObject.activeSelf);
+        neutral.GetAbility<Health>().ApplyDamage(1, true);
         Play.Do("wait 0.1");
-        Assert.False(peaceful.GetAbility<PeacefulAbility>().gameObject.activeSelf);
-        Assert.True(peaceful.GetAbility<AgressiveAbility>().gameObject.activeSelf);
+        Assert.False(neutral.GetAbility<PeacefulAbility>().gameObject.activeSelf);
+        Assert.True(neutral.GetAbility<AgressiveAbility>().gameObject.activeSelf);
 
         Play.Do("place bot" + Play.Bot("NeutralBot") + " 0 0 -500");
         int i = Play.Bot("AggressiveBot");
