@@ -39,7 +39,6 @@ namespace UnityEngine
     public struct Vector2
     {
         public float x, y;
-        public Vector2(float x, float y) { this.x = x; this.y = y; }
     }
 
     public struct Quaternion
@@ -154,10 +153,7 @@ namespace UnityEngine
         public static Color green { get { return new Color(0, 1, 0, 1); } }
     }
 
-    public struct Rect
-    {
-        public float x, y, width, height;
-    }
+    public struct Rect { }
 
     public struct LayerMask
     {

@@ -43,8 +43,6 @@ namespace UnityEngine
             set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
         public void Translate(Vector3 translation) { position += rotation * translation; }
 
         public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z); }
