@@ -64,13 +64,13 @@ public static class Host
                     return "joystick " + joystick;
                 case "press":
                     Ability pressed = ButtonAbility(w[1], out Button button);
-                    if (!button.gameObject.activeInHierarchy || !button.interactable) return w[1] + " button is off";
+                    if (!Usable(button)) return w[1] + " button is off";
                     pressed.Act();
                     return "pressed " + w[1];
                 case "sprint":
                     var sprint = (SprintAbility)ButtonAbility("sprint", out Button sprintButton);
                     if (w[1] == "off") sprint.Disable();
-                    else if (!sprintButton.gameObject.activeInHierarchy || !sprintButton.interactable) return "sprint button is off";
+                    else if (!Usable(sprintButton)) return "sprint button is off";
                     else sprint.Enable();
                     return "sprint " + (sprint.active ? "on" : "off");
                 case "touch":
@@ -128,6 +128,12 @@ public static class Host
             if (button != null && button.name == name) return a;
         }
         throw new KeyNotFoundException("no button " + name);
+    }
+
+    /// <summary>A Unity button takes a press only while it is shown and interactable.</summary>
+    static bool Usable(Button button)
+    {
+        return button.gameObject.activeInHierarchy && button.interactable;
     }
 
     /// <summary>An object by name, or botN for the Nth of BotManager's bots.</summary>
