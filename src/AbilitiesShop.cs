@@ -77,6 +77,7 @@ public class AbilitiesShop : MonoBehaviour {
             // Unbought abilities get this shop registered as a deactivator, keeping them off until
             // bought.
             if(!b.bought) b.ability.AddDeactivator(this);
+            else b.ability.RemoveDeactivator(this);
 
         }
 
@@ -89,6 +90,7 @@ public class AbilitiesShop : MonoBehaviour {
             if (u.ability.level < u.levelsStart[id])
             {
                 u.ability.level = u.levelsStart[id];
+                u.ability.UpdateLevel();
             }
         }
 
@@ -189,6 +191,7 @@ public class AbilitiesShop : MonoBehaviour {
             else
             {
                 u.buyButton.SetActive(true);
+                u.priceText.gameObject.SetActive(true);
 
                 u.priceText.text = u.levelsPrices[ability.level].ToString();
             }

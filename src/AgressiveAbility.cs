@@ -111,7 +111,7 @@ public class AgressiveAbility : PassiveAbility
     {
         base.Act();
 
-        Transform target = null;
+        Transform target = player;
 
         if (!animal.isVehicle)
         {
@@ -163,6 +163,7 @@ public class AgressiveAbility : PassiveAbility
                     }
 
                     triggerCollider.itemCheckers.Remove(this);
+                    otherAnimals.Clear();
                 }
             }
 

@@ -119,7 +119,7 @@ public class Animal : MonoBehaviour
         health.ApplyDamage(10000);
     }
 
-    void OnCollisionEnter(Collision other)
+    protected virtual void OnCollisionEnter(Collision other)
     {
         if (other.gameObject.CompareTag("Auto")) {
             StartCoroutine(AutoDeath());

@@ -159,8 +159,9 @@ public class Bot : Animal
         }
     }
 
-    void OnCollisionEnter (Collision collision)
+    protected override void OnCollisionEnter (Collision collision)
     {
+        base.OnCollisionEnter(collision);
 
         // Flyers go physical while touching objects on layer 20 and kinematic again after leaving.
         if(collision.gameObject.layer == 20 && flyAbility)

@@ -88,8 +88,8 @@ public class Health : StatAbility
         if (playerAbility)
         {
             lastDamage = Time.time;
-            // Only one particle coroutine runs at a time. Non-attack damage just cancels it.
-            if(fever != null)
+            // Only one particle coroutine runs at a time. Non-attack damage leaves it running.
+            if(fever != null && isAttack)
             {
                 StopCoroutine(fever);
             }

@@ -19,6 +19,7 @@ public class MoveAbility : PassiveAbility
     Vector3 fwr = Vector3.zero;
     float timeInFlight;
     float glideTime;
+    float glideStoppedUntil;
     Rigidbody rb;
     public bool forward;
     Endurance endurance;
@@ -68,14 +69,14 @@ public class MoveAbility : PassiveAbility
         if (forward)
         {
             MoveForward();
-            // After 5 seconds of continuous forward motion, glide is switched off and the counter
-            // restarts.
+            // After 5 seconds of continuous forward motion, glide is switched off for 1 or 2 seconds
+            // and the counter restarts.
             if (glideTime >= 5)
             {
                 glideTime = 0;
                 StartCoroutine(StopGlide(UnityEngine.Random.Range(1, 3)));
             }
-            else
+            else if (Time.time >= glideStoppedUntil)
             {
                 if (animal.animator)
                 {
@@ -95,6 +96,7 @@ public class MoveAbility : PassiveAbility
 
     IEnumerator StopGlide(int p)
     {
+        glideStoppedUntil = Time.time + p;
         if (animal.animator)
         {
             animal.animator.SetBool("glide", false);
@@ -198,7 +200,7 @@ public class MoveAbility : PassiveAbility
 
             if (animal.animator)
             {
-                if (name != "Wolf" || name != "Wolf(Clone)")
+                if (name != "Wolf" && name != "Wolf(Clone)")
                 {
                     animal.animator.SetFloat("moveForward", moveDirection.y * speedMultiplyer);
                     animal.animator.SetFloat("rotate", moveDirection.x);
@@ -249,8 +251,8 @@ public class MoveAbility : PassiveAbility
                 {
                     RaycastHit hit;
                     // Holds the player within 50 units of the surface below, on layers lm.
-                    Physics.Raycast(Player.Instance.transform.position, Vector3.down, out hit, float.PositiveInfinity, lm);
-                    if ((hit.point - Player.Instance.transform.position).magnitude > 50)
+                    if (Physics.Raycast(Player.Instance.transform.position, Vector3.down, out hit, float.PositiveInfinity, lm)
+                        && (hit.point - Player.Instance.transform.position).magnitude > 50)
                     {
                         animal.transform.position = new Vector3(animal.transform.position.x, hit.point.y + 50, animal.transform.position.z);
                     }
@@ -258,7 +260,7 @@ public class MoveAbility : PassiveAbility
 
             if (animal.animator)
             {
-                if (name != "Wolf" || name != "Wolf(Clone)")
+                if (name != "Wolf" && name != "Wolf(Clone)")
                 {
                     animal.animator.SetFloat("moveForward", moveDirection.y * speedMultiplyer);
                     animal.animator.SetFloat("rotate", moveDirection.x);

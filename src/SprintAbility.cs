@@ -65,7 +65,7 @@ public class SprintAbility : PassiveAbility
     public override void Act()
     {
         base.Act();
-        if (s)
+        if (s && active && !s.isPlaying)
         {
             s.Play();
         }

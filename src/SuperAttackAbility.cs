@@ -60,7 +60,7 @@ public class SuperAttackAbility : ActiveAbility
             {
                 if (g == null)
                 {
-                    return;
+                    continue;
                 }
                 Animal gAnimal = g.GetComponent<Animal>();
 

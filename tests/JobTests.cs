@@ -66,12 +66,15 @@ public class JobTests
     {
         Player p = Play.Game();
         Assert.Contains("off", Play.Do("sprint on"));
-        Play.Do("press fly", "sprint on");
+        Play.Do("press fly", "wait 0.1");
+        Assert.Equal(0, Play.Get<SprintAbility>().s.timesPlayed);
+        Play.Do("sprint on");
         MoveAbility move = Play.Get<MoveAbility>();
         Assert.Equal(1.5f, move.speedMultiplyer);
         float z = p.transform.position.z;
         Play.Do("wait 1.1");
         Assert.True(p.transform.position.z > z);
+        Assert.Equal(1, Play.Get<SprintAbility>().s.timesPlayed);
         Assert.True(Play.Get<Endurance>().Value < 100);
         Play.Get<Endurance>().Value = 0.01f;
         Play.Do("wait 0.02");
@@ -216,7 +219,10 @@ public class JobTests
         Assert.Equal(0.8f, Play.Get<AttackAbility>().enemyHealthBar.image.fillAmount);
         Play.Do("wait 0.1");
         Assert.False(Play.On("superattack"));
-        Play.Do("wait 1.1", "press superattack");
+        GameObject stone = new GameObject("Stone");
+        Play.Do("touch Stone");
+        Object.Destroy(stone);
+        Play.Do("leave bot" + i, "touch bot" + i, "wait 1.1", "press superattack");
         Assert.Equal(15, bot.Value);
         Assert.Equal(75, Play.Get<Endurance>().Value, 0);
     }
@@ -319,10 +325,13 @@ public class JobTests
         Object.Destroy(bot);
         Play.Do("wait 0.1");
         Assert.True(botMark == null);
+        Bot other = BotManager.Instance.bots.Where(b => b && b.activeInHierarchy).Select(b => b.GetComponent<Bot>()).First(b => b);
+        other.gameObject.SendMessage("OnCollisionEnter", new Collision(GameObject.Find("AutoObject")));
         Play.Do("touch AutoObject", "wait 1.9");
         Assert.True(Play.Get<Health>().Value > 0);
         Play.Do("wait 0.2");
         Assert.Equal(0, Play.Get<Health>().Value);
+        Assert.Equal(0, other.GetAbility<Health>().Value);
     }
 
     [Fact]
@@ -399,6 +408,12 @@ public class JobTests
         Play.Do("load 1");
         Assert.Equal(140, Play.Get<Health>().maxValue);
         Assert.False(Play.Get<Manuvrability>().gameObject.activeSelf);
+        // Once bought, the shop's next load lets the ability go.
+        Play.Do("prefs Ability_Manuvrability_bought0 1");
+        GameObject shop = Object.FindObjectOfType<AbilitiesShop>().gameObject;
+        shop.SetActive(false);
+        shop.SetActive(true);
+        Assert.True(Play.Get<Manuvrability>().gameObject.activeSelf);
     }
 
     [Fact]
@@ -420,5 +435,7 @@ public class JobTests
         Assert.Equal(2, Play.Get<CustomizeAbillity>().selected);
         Assert.True(Play.Get<CustomizeAbillity>().customizable[1].bought);
         Assert.Equal(2, Object.FindObjectOfType<AbilitiesShop>().id);
+        // The skin's start level is in use, not only shown.
+        Assert.Equal(120, Play.Get<Health>().maxValue);
     }
 }
