@@ -92,7 +92,7 @@ public class AgressiveAbility : PassiveAbility
         // keeps growing.
         if (temp != null && passedAfterFire >= reFire)
         {
-            GameObject tempfire = Instantiate(AttackEffect, animal.transform.position, Quaternion.identity, animal.transform) as GameObject;
+            GameObject tempfire = Instantiate(AttackEffect, animal.transform.position, Quaternion.identity, animal.transform);
 
             float tempDur = tempfire.GetComponent<ParticleSystem>().duration;
             attackAbility.VehicleAct(temp);

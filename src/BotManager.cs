@@ -63,14 +63,14 @@ public class BotManager : MonoBehaviour {
     {
         foreach (Transform point in wayPointsInAir)
         {
-            GameObject bot = Instantiate(GamePrefabs.Instance.bots.RandomItem(), point.position, point.rotation) as GameObject;
+            GameObject bot = Instantiate(GamePrefabs.Instance.bots.RandomItem(), point.position, point.rotation);
         }
 
         foreach (Transform point in wayPoints)
         {
             if (Random.Range(0, 1f) <= 0.2f)
             {
-                GameObject warZone = Instantiate(GamePrefabs.Instance.warZones.RandomItem(), point.position, point.rotation) as GameObject;
+                GameObject warZone = Instantiate(GamePrefabs.Instance.warZones.RandomItem(), point.position, point.rotation);
             }
         }
     }
@@ -79,7 +79,7 @@ public class BotManager : MonoBehaviour {
     {
         for (int i = 0; i < maxBots - bots.Count; i++)
         {
-            GameObject bot = Instantiate(GamePrefabs.Instance.bots.RandomItem(), wayPoints.RandomItem().position, Quaternion.identity) as GameObject;
+            GameObject bot = Instantiate(GamePrefabs.Instance.bots.RandomItem(), wayPoints.RandomItem().position, Quaternion.identity);
             bot.transform.parent = botContainer;
 
             // WarZone prefabs drawn from the bot pool are discarded at once.

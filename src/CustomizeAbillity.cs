@@ -22,7 +22,7 @@ public class CustomizeAbillity : Ability
 			customizable[0].bought = true;
 			for(int i = 1 ; i < customizable.Length ; i++)
 			{
-				customizable[i].bought = (PlayerPrefs.GetInt("Customizable_" + base.GetType() + "_" + i + "_bought") == 0) ? false : true;
+				customizable[i].bought = PlayerPrefs.GetInt("Customizable_" + base.GetType() + "_" + i + "_bought") != 0;
 			}
 		}
 		else
@@ -67,7 +67,7 @@ public class CustomizeAbillity : Ability
 					{
 						GameObject newModel = Instantiate(customizable[selected].model,
 						                                  startModel.transform.position,
-						                                  startModel.transform.rotation) as GameObject;
+						                                  startModel.transform.rotation);
 
 						// Parent and scale are copied from the old model before it is destroyed,
 						// so the replacement sits where it did.

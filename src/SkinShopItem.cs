@@ -39,7 +39,7 @@ public class SkinShopItem : MonoBehaviour {
     {
         priceText.text = customizable.price.ToString();
         // The first skin is always shown as owned regardless of its saved flag.
-        Bought = index == 0 ? true : customizable.bought;
+        Bought = index == 0 || customizable.bought;
         skinImage.sprite = skin.sprite;
         skinName.text = skin.name;
         descriptionText.text = skin.description;

@@ -39,7 +39,7 @@ public class SkinsShop : MonoBehaviour
 		for (int i = 1; i < customize.customizable.Length; i++)
 		{
 			Customizable c = customize.customizable[i];
-			skinsItems[i]                = (SkinShopItem) Instantiate(templateSkin);
+			skinsItems[i]                = Instantiate(templateSkin);
 			skinsItems[i].transform.parent = iconsParent;
 			skinsItems[i].transform.localScale = templateSkin.transform.localScale;
 			skinsItems[i].skin           = skins[i];
