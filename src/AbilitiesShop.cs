@@ -66,7 +66,6 @@ public class AbilitiesShop : MonoBehaviour {
         foreach (UpgradableAbility u in upgradableAbilities)
         {
 
-            string s = u.ability.GetType().ToString();
             u.ability.level = PlayerPrefs.GetInt("Ability_" + u.ability.GetType().FullName + "_level" +id);
 				u.ability.UpdateLevel ();
 
@@ -132,8 +131,7 @@ public class AbilitiesShop : MonoBehaviour {
 
             if (ability.level < upgradable.levelsPrices.Length)
             {
-                int prize = ability.level;
-                if(GameManager.Instance.Buy(upgradable.levelsPrices[prize]))
+                if(GameManager.Instance.Buy(upgradable.levelsPrices[ability.level]))
                 {
 
                     ability.level++;

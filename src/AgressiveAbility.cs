@@ -229,7 +229,3 @@ public class AgressiveAbility : PassiveAbility
         base.UncheckItem(item);
     }
 }
-
-internal class StartCorutine
-{
-}

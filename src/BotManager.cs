@@ -63,14 +63,14 @@ public class BotManager : MonoBehaviour {
     {
         foreach (Transform point in wayPointsInAir)
         {
-            GameObject bot = Instantiate(GamePrefabs.Instance.bots.RandomItem(), point.position, point.rotation);
+            Instantiate(GamePrefabs.Instance.bots.RandomItem(), point.position, point.rotation);
         }
 
         foreach (Transform point in wayPoints)
         {
             if (Random.Range(0, 1f) <= 0.2f)
             {
-                GameObject warZone = Instantiate(GamePrefabs.Instance.warZones.RandomItem(), point.position, point.rotation);
+                Instantiate(GamePrefabs.Instance.warZones.RandomItem(), point.position, point.rotation);
             }
         }
     }

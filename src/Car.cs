@@ -163,8 +163,7 @@ public class Car : MonoBehaviour
             if (agent.remainingDistance < RemainingDistanceLimit && current_wp.GetComponent<WP>().next_wps.Count > 0)
             {
                 int dist = Random.Range(0, current_wp.GetComponent<WP>().next_wps.Count);
-                Transform C = current_wp.GetComponent<WP>().next_wps[dist].transform;
-                current_wp = C;
+                current_wp = current_wp.GetComponent<WP>().next_wps[dist].transform;
                 agent.SetDestination(current_wp.position);
             }
             if (inBrakeZone)

@@ -16,7 +16,6 @@ public class DayAndNight : MonoBehaviour
     void Update()
     {
 
-        float cosValue =  Mathf.Cos(Time.time * 0.1f);
       
             // Exposure swings between 0.5 and 1.1 around 0.8 and drives both skybox and ambient
             // light.

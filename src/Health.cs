@@ -142,7 +142,6 @@ public class Health : StatAbility
             a.AddDeactivator(this);
         }
 
-        Rigidbody rb = animal.GetComponent<Rigidbody>();
         if (playerAbility)
         {
             LANRIDOR.GameManager.Instance.Lose();
