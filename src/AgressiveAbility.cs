@@ -63,7 +63,7 @@ public class AgressiveAbility : PassiveAbility
         // Squared-distance cap: only animals closer than about 3162 units (the square root of
         // 9999999) can become the target.
         float minDist = 9999999;
-        Animal temp = null;
+        Animal nearest = null;
         // A human-side vehicle targets the zone's enemies, and any other side targets its allies.
         if (animal.side == Animal.Side.Ally)
         {
@@ -71,7 +71,7 @@ public class AgressiveAbility : PassiveAbility
             {
                 if ((animal.transform.position - _an.transform.position).sqrMagnitude < minDist)
                 {
-                    temp = _an;
+                    nearest = _an;
                     minDist = (animal.transform.position - _an.transform.position).sqrMagnitude;
                 }
 
@@ -83,22 +83,22 @@ public class AgressiveAbility : PassiveAbility
             {
                 if ((animal.transform.position - _an.transform.position).sqrMagnitude < minDist)
                 {
-                    temp = _an;
+                    nearest = _an;
                     minDist = (animal.transform.position - _an.transform.position).sqrMagnitude;
                 }
             }
         }
         // With no target, or before reFire seconds have passed, nothing fires and passedAfterFire
         // keeps growing.
-        if (temp != null && passedAfterFire >= reFire)
+        if (nearest != null && passedAfterFire >= reFire)
         {
-            GameObject tempfire = Instantiate(AttackEffect, animal.transform.position, Quaternion.identity, animal.transform);
+            GameObject fire = Instantiate(AttackEffect, animal.transform.position, Quaternion.identity, animal.transform);
 
-            float tempDur = tempfire.GetComponent<ParticleSystem>().duration;
-            attackAbility.VehicleAct(temp);
+            float fireDuration = fire.GetComponent<ParticleSystem>().duration;
+            attackAbility.VehicleAct(nearest);
             passedAfterFire = 0;
             // The effect lives for one duration of its particle system.
-            Destroy(tempfire, tempDur);
+            Destroy(fire, fireDuration);
         }
     }
 

@@ -29,7 +29,7 @@ public class Car : MonoBehaviour
     public float tt;
     private float RemainingDistanceLimit;
     private float ChaseTimer;
-    private float[] RDLs = { 4.0f, 8.0f, 6.0f };
+    private float[] RemainingDistanceLimits = { 4.0f, 8.0f, 6.0f };
     public float meleeRange = 3;
     public float rotationSpeed = 10;
     public float speedMove = 0.1f;
@@ -67,7 +67,7 @@ public class Car : MonoBehaviour
         }
         if (botType == BotType.Civil)
         {
-            RemainingDistanceLimit = RDLs[0];
+            RemainingDistanceLimit = RemainingDistanceLimits[0];
             agent.acceleration = 40;
         }
 
@@ -162,8 +162,8 @@ public class Car : MonoBehaviour
         {
             if (agent.remainingDistance < RemainingDistanceLimit && current_wp.GetComponent<WP>().next_wps.Count > 0)
             {
-                int dist = Random.Range(0, current_wp.GetComponent<WP>().next_wps.Count);
-                current_wp = current_wp.GetComponent<WP>().next_wps[dist].transform;
+                int next = Random.Range(0, current_wp.GetComponent<WP>().next_wps.Count);
+                current_wp = current_wp.GetComponent<WP>().next_wps[next].transform;
                 agent.SetDestination(current_wp.position);
             }
             if (inBrakeZone)

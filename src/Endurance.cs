@@ -25,10 +25,10 @@ public class Endurance : StatAbility
         {
             base.Act();
             float tmpRegen = regenRate;
-            float k = Mathf.Abs(moveAbility.moveDirection.y);
-            if (k > 0)
+            float forwardInput = Mathf.Abs(moveAbility.moveDirection.y);
+            if (forwardInput > 0)
             {
-                if (k > 0.5f)
+                if (forwardInput > 0.5f)
                 {
                     tmpRegen = 0;
                 }

@@ -9,8 +9,8 @@ public class FoodRespawner : MonoBehaviour
     private const float RespawnTime = 15f;
     private bool needResp = false;
     private float timeToRespawn = RespawnTime;
-    private SphereCollider CC;
-    private MeshRenderer MR;
+    private SphereCollider sphereCollider;
+    private MeshRenderer meshRenderer;
     private Vector3 initPosition;
     private Quaternion initRotation;
     private Transform myParent;
@@ -21,8 +21,8 @@ public class FoodRespawner : MonoBehaviour
     {
         trigger = PlayerTriggerCollider.Instance;
         rb = GetComponent<Rigidbody>();
-        CC = GetComponent<SphereCollider>();
-        MR = GetComponent<MeshRenderer>();
+        sphereCollider = GetComponent<SphereCollider>();
+        meshRenderer = GetComponent<MeshRenderer>();
         myParent = transform.parent;
 
         initPosition = transform.position;
@@ -35,23 +35,23 @@ public class FoodRespawner : MonoBehaviour
     public void beEaten()
     {
         transform.parent = myParent;
-        trigger.OnTriggerExit(CC);
+        trigger.OnTriggerExit(sphereCollider);
         transform.position = initPosition;
         transform.rotation = initRotation;
-        CC.enabled = false;
-        MR.enabled = false;
+        sphereCollider.enabled = false;
+        meshRenderer.enabled = false;
         needResp = true;
     }
     IEnumerator stopColide()
     {
         yield return new WaitForSeconds(0.1f);
-        CC.enabled = false; 
+        sphereCollider.enabled = false; 
     }
 
     private void beUnEanten()
     {
-        CC.enabled = true;
-        MR.enabled = true;
+        sphereCollider.enabled = true;
+        meshRenderer.enabled = true;
         needResp = false;
         // Reset so the next meal waits the full 15 seconds again.
         timeToRespawn = RespawnTime;

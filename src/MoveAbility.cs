@@ -27,7 +27,7 @@ public class MoveAbility : PassiveAbility
     public AudioSource fly;
     public bool flyingHigh;
     public bool flyingLow;
-    private float k;
+    private float heightFactor;
     Manuvrability manuvrability;
     public LayerMask lm;
     public PlayerTriggerCollider ptc;
@@ -159,25 +159,25 @@ public class MoveAbility : PassiveAbility
             moveDirection.Normalize();
         }
 
-        // k halves speed below height 50 when flying high, or above 50 when flying low. Only
-        // non-player ground movement uses it.
+        // heightFactor halves speed below height 50 when flying high, or above 50 when flying low.
+        // Only non-player ground movement uses it.
         if (flyingHigh)
         {
             if (animal.transform.position.y < 50)
-                k = 0.5f;
+                heightFactor = 0.5f;
             else
-                k = 1f;
+                heightFactor = 1f;
         }
         else if (flyingLow)
         {
             if (animal.transform.position.y > 50)
-                k = 0.5f;
+                heightFactor = 0.5f;
             else
-                k = 1f;
+                heightFactor = 1f;
         }
         else
         {
-            k = 1f;
+            heightFactor = 1f;
         }
 
         if (!rb.isKinematic)
@@ -194,7 +194,7 @@ public class MoveAbility : PassiveAbility
             }
             else
             {
-                animal.transform.Translate(Vector3.forward * moveDirection.y * moveSpeed * speedMultiplyer * refreshTime * k);
+                animal.transform.Translate(Vector3.forward * moveDirection.y * moveSpeed * speedMultiplyer * refreshTime * heightFactor);
                 animal.transform.Rotate(Vector3.up * moveDirection.x * rotateSpeed * refreshTime);
             }
 

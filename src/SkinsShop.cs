@@ -73,10 +73,10 @@ public class SkinsShop : MonoBehaviour
 		}
 		else
 		{
-            bool bougth= customize.BuyCustom(index);
-			skinsItems[index].Bought = bougth;
+            bool bought= customize.BuyCustom(index);
+			skinsItems[index].Bought = bought;
 
-			if (bougth)
+			if (bought)
 			{
                 skinsItems[index].priceText.gameObject.SetActive(false);
 				selectedSkin = index;
